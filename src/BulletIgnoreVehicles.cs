@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[System.Serializable]
+public class BulletIgnoreVehicles : MonoBehaviour
+{
+    // Use this for initialization
+    public void Start ()
+    {
+        GameObject carTag =GameObject.FindGameObjectWithTag("Player");
+        Transform root = carTag.transform;
+        // Stops this bullet's collider from colliding with the collider on the Player-tagged
+        // object.
+        Physics2D.IgnoreCollision(root.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+        
+    }
+}
