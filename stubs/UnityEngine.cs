@@ -77,7 +77,6 @@ public class Object
                     f.SetValue(o, n);
         copy.activeSelf = true;
         copy.transform.position = position;
-        copy.transform.rotation = rotation;
         return map[original];
     }
 
@@ -207,7 +206,7 @@ public static class Engine
     public static void Frame(params string[] held)
     {
         Time.time += Time.deltaTime;
-        (Input.before, Input.held) = (Input.held, new HashSet<string>(held));
+        (Input.before, Input.held) = (Input.held, new(held));
         Live(started.Add).ForEach(b => Call(b, "Start"));
         Live(started.Contains).ForEach(b => Call(b, "FixedUpdate"));
         foreach (var r in Active<Rigidbody2D>())
@@ -236,7 +235,7 @@ public static class Engine
     static bool Overlap(BoxCollider2D a, BoxCollider2D b) => Math.Abs(a.transform.position.x - b.transform.position.x) * 2 < a.size.x + b.size.x
         && Math.Abs(a.transform.position.y - b.transform.position.y) * 2 < a.size.y + b.size.y;
 
-    static void Trigger(IEnumerable<(Collider2D a, Collider2D b)> pairs, string message)
+    static void Trigger(IEnumerable<(Collider2D, Collider2D)> pairs, string message)
     {
         foreach (var (a, b) in pairs.ToList())
             Live(m => m.gameObject == a.gameObject).ForEach(m => Call(m, message, b));

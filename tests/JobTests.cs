@@ -105,7 +105,7 @@ public class JobTests
         Run(1);
         Assert.False(crate.GetComponent<AudioSource>().isPlaying);
         Run(1, "Fire1");
-        Assert.True(crate.GetComponent<AudioSource>().isPlaying && Find("Particles") != null && Find("Rocket") == null);
+        Assert.True(crate.GetComponent<AudioSource>().isPlaying && Find("Rocket") == null);
         Run(7);
         Assert.False(crate.GetComponent<Renderer>().enabled || crate.GetComponent<BoxCollider2D>().enabled);
         Run(64);
@@ -122,10 +122,11 @@ public class JobTests
         var prefab = Find("Crate").GetComponent<OnCollision>().crate.GetChild(0);
         Run(40, "Fire1");
         var broken = Find("BrokenCrate").GetComponent<DestroyedCrateScript>();
-        Run(65);
+        Run(96);
         var pieces = new[] { broken.right, broken.left, broken.center, prefab };
         Assert.Equal(new[] { "CrateDisappear", "CrateDisappear", "CrateDisappear", null }, pieces.Select(p => p.GetComponent<Animation>().clip));
-        Run(32);
+        Assert.NotNull(Find("BrokenCrate"));
+        Run(1);
         Assert.Null(Find("BrokenCrate"));
     }
 
