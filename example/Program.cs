@@ -69,7 +69,7 @@ public static class Program
             for (int i = int.TryParse(words.FirstOrDefault(), out var n) ? n : 1; i > 0; i--)
                 Engine.Frame(words);
             Hold(false);
-            Console.WriteLine($"t={Time.time:F2} x={car.position.x:F2} y={car.position.y:F2} speed={car.GetComponent<Rigidbody2D>().velocity.magnitude:F2} angle={car.eulerAngles.z % 360:F0} camera={Camera.main.orthographicSize:F2} ground={GlobalVariable.isTouchGround} failed={GlobalVariable.levelFailed} {string.Join(" ", new[] { "Rocket", "Crate", "BrokenCrate", "BulletHole" }.Select(n => $"{n}={Engine.scene.Count(g => g.activeSelf && g.name == n)}"))}");
+            Console.WriteLine($"t={Time.time:F2} x={car.position.x:F2} y={car.position.y:F2} speed={car.GetComponent<Rigidbody2D>().velocity.magnitude:F2} angle={car.eulerAngles.z % 360:F0} camera={Camera.main.orthographicSize:F2} ground={GlobalVariable.isTouchGround} {string.Join(" ", new[] { "Rocket", "Crate", "BrokenCrate", "BulletHole" }.Select(n => $"{n}={Engine.scene.Count(g => g.activeSelf && g.name == n)}"))}");
         }
     }
 }

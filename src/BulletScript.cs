@@ -27,9 +27,9 @@ public class BulletScript : MonoBehaviour
         rocketInstance.velocity = transform.right * speed;
     }
 
-	public void FixedUpdate ()
+	public void Update ()
     {
-        // Fires on the frame Fire1 is pressed, or on any physics step while the on-screen button
+        // Fires on the frame Fire1 is pressed, or on any frame while the on-screen button
         // holds GlobalVariable.isFire.
         if (Input.GetButtonDown("Fire1") || GlobalVariable.isFire) {
             if (Time.time > nextFire)

@@ -84,7 +84,7 @@ public class CarController : MonoBehaviour
             GetComponent<Rigidbody2D>().AddForce(force * (-reverse));
             Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, zoom, Time.deltaTime * smooth);
         }
-        else
+        else if (!Input.GetKey(KeyCode.W) && !GlobalVariable.isRace)
         {
             Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, normal, Time.deltaTime * smooth);
 

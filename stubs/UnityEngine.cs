@@ -36,7 +36,7 @@ public struct Quaternion
 
 public static class Mathf
 {
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
+    public static float Lerp(float a, float b, float t) => a + (b - a) * t;
 }
 
 public enum KeyCode { W, A, S, D, R }
@@ -70,7 +70,7 @@ public class Object
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
     {
         var map = new Dictionary<Object, Object>();
-        var copy = Copy(original as GameObject ?? ((Component)original).gameObject, map);
+        var copy = Copy(((Component)original).gameObject, map);
         foreach (var o in map.Values)
             foreach (var f in o.GetType().GetFields())
                 if (f.GetValue(o) is Object v && map.TryGetValue(v, out var n))
@@ -102,7 +102,7 @@ public class GameObject : Object
     public void SetActive(bool value) => activeSelf = value;
     public T AddComponent<T>() where T : Component, new() { var c = new T { gameObject = this }; components.Add(c); return c; }
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-    public static GameObject FindGameObjectWithTag(string tag) => Engine.scene.Find(g => g.activeSelf && g.tag == tag);
+    public static GameObject FindGameObjectWithTag(string tag) => Engine.scene.Find(g => g.tag == tag);
 }
 
 public class Component : Object
@@ -192,6 +192,7 @@ public static class Physics2D
 public static class Engine
 {
     public static List<GameObject> scene = new();
+    public static int physicsSteps = 1;
     internal static List<(float due, GameObject g)> destroys = new();
     static List<(float due, MonoBehaviour owner, IEnumerator routine)> routines = new();
     static HashSet<MonoBehaviour> started = new();
@@ -208,11 +209,14 @@ public static class Engine
         Time.time += Time.deltaTime;
         (Input.before, Input.held) = (Input.held, new(held));
         Live(started.Add).ForEach(b => Call(b, "Start"));
-        Live(started.Contains).ForEach(b => Call(b, "FixedUpdate"));
-        foreach (var r in Active<Rigidbody2D>())
+        for (int step = 0; step < physicsSteps; step++)
         {
-            r.transform.position += (Vector3)(r.velocity * Time.deltaTime);
-            r.transform.rotation.eulerAngles.z += r.angularVelocity * Time.deltaTime;
+            Live(started.Contains).ForEach(b => Call(b, "FixedUpdate"));
+            foreach (var r in Active<Rigidbody2D>())
+            {
+                r.transform.position += (Vector3)(r.velocity * Time.deltaTime);
+                r.transform.rotation.eulerAngles.z += r.angularVelocity * Time.deltaTime;
+            }
         }
         var boxes = Active<BoxCollider2D>().Where(c => c.enabled).ToList();
         var now = boxes.SelectMany(a => boxes.Where(b => a != b && Overlap(a, b)).Select(b => ((Collider2D)a, (Collider2D)b)))
@@ -230,7 +234,7 @@ public static class Engine
 
     static List<T> Active<T>() => scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToList();
 
-    static List<MonoBehaviour> Live(Func<MonoBehaviour, bool> filter) => Active<MonoBehaviour>().Where(b => b.enabled && filter(b)).ToList();
+    static List<MonoBehaviour> Live(Func<MonoBehaviour, bool> filter) => Active<MonoBehaviour>().Where(filter).ToList();
 
     static bool Overlap(BoxCollider2D a, BoxCollider2D b) => Math.Abs(a.transform.position.x - b.transform.position.x) * 2 < a.size.x + b.size.x
         && Math.Abs(a.transform.position.y - b.transform.position.y) * 2 < a.size.y + b.size.y;
@@ -250,13 +254,12 @@ public static class Engine
     static void Step(MonoBehaviour owner, IEnumerator routine)
     {
         if (routine.MoveNext())
-            routines.Add((Time.time + (routine.Current is WaitForSeconds w ? w.seconds : Time.deltaTime), owner, routine));
+            routines.Add((Time.time + ((WaitForSeconds)routine.Current).seconds, owner, routine));
     }
 
     static void Remove(GameObject g)
     {
         scene.Remove(g);
-        routines.RemoveAll(r => r.owner.gameObject == g);
         g.transform.children.ForEach(c => Remove(c.gameObject));
     }
 }

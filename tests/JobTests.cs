@@ -78,7 +78,9 @@ public class JobTests
     {
         var gun = car.GetComponent<BulletScript>();
         car.transform.position.x = -100;
+        Engine.physicsSteps = 0;
         Run(1, "Fire1");
+        Engine.physicsSteps = 1;
         Assert.True(gun.flash.enabled && Find("Rocket").GetComponent<Rigidbody2D>().velocity.x == 10);
         Run(1);
         Assert.False(gun.flash.enabled);
@@ -104,13 +106,13 @@ public class JobTests
         car.transform.position.x = 6;
         Run(1);
         Assert.False(crate.GetComponent<AudioSource>().isPlaying);
-        Run(1, "Fire1");
+        Run(2, "Fire1");
         Assert.True(crate.GetComponent<AudioSource>().isPlaying && Find("Rocket") == null);
         Run(7);
         Assert.False(crate.GetComponent<Renderer>().enabled || crate.GetComponent<BoxCollider2D>().enabled);
         Run(64);
         Assert.Null(Find("Crate"));
-        Run(13, "Fire1");
+        Run(14, "Fire1");
         Assert.Equal(7.03125f, Find("BulletHole").transform.position.x);
         Run(640);
         Assert.True(Find("Enemy") != null && Find("BulletHole") == null);
@@ -120,7 +122,7 @@ public class JobTests
     public void BrokenCrate()
     {
         var prefab = Find("Crate").GetComponent<OnCollision>().crate.GetChild(0);
-        Run(40, "Fire1");
+        Run(41, "Fire1");
         var broken = Find("BrokenCrate").GetComponent<DestroyedCrateScript>();
         Run(96);
         var pieces = new[] { broken.right, broken.left, broken.center, prefab };
@@ -133,7 +135,7 @@ public class JobTests
     [Fact]
     public void TimedRemoval()
     {
-        Run(97, "Fire1");
+        Run(98, "Fire1");
         Assert.NotNull(Find("Particles"));
         Run(1);
         Assert.Null(Find("Particles"));
