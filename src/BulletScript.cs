@@ -23,7 +23,7 @@ public class BulletScript : MonoBehaviour
     public void FireRocket()
     {
         Rigidbody2D rocketInstance;
-        rocketInstance = (Rigidbody2D)Instantiate(rocket, transform.position, transform.rotation);
+        rocketInstance = Instantiate(rocket, transform.position, transform.rotation);
         rocketInstance.velocity = transform.right * speed;
     }
 

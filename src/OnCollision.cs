@@ -17,14 +17,14 @@ public class OnCollision : MonoBehaviour
 
         if (g.tag == "Bullet")
         {
-            Transform part = (Transform)Instantiate(particaleObj.transform, transform.position, transform.rotation);
+            Transform part = Instantiate(particaleObj.transform, transform.position, transform.rotation);
             audioController.Play();
             // The bullet is destroyed on every hit, whatever this object's tag.
             Destroy(g);
             if (tag == "Enemy")
             {
                 // The hole is placed one unit left of the bullet and removed after 10 seconds.
-                Transform hole = (Transform)Instantiate(bullethole, new Vector2(hit.transform.position.x - 1, hit.transform.position.y), Quaternion.identity);
+                Transform hole = Instantiate(bullethole, new Vector2(hit.transform.position.x - 1, hit.transform.position.y), Quaternion.identity);
                 Destroy(hole.gameObject, 10.0f);
             }
             if (tag == "Brick")
@@ -34,7 +34,7 @@ public class OnCollision : MonoBehaviour
                 // through it.
                 GetComponent<Renderer>().enabled = false;
                 GetComponent<BoxCollider2D>().enabled = false;
-                crate = (Transform)Instantiate(crate, transform.position, Quaternion.identity);
+                crate = Instantiate(crate, transform.position, Quaternion.identity);
                 yield return new WaitForSeconds(1);
                 // The original crate is removed one second after the broken crate appears.
                 Destroy(gameObject);

@@ -67,17 +67,17 @@ public class RequireComponent : Attribute
 
 public class Object
 {
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Component
     {
         var map = new Dictionary<Object, Object>();
-        var copy = Copy(((Component)original).gameObject, map);
+        var copy = Copy(original.gameObject, map);
         foreach (var o in map.Values)
             foreach (var f in o.GetType().GetFields())
                 if (f.GetValue(o) is Object v && map.TryGetValue(v, out var n))
                     f.SetValue(o, n);
         copy.activeSelf = true;
         copy.transform.position = position;
-        return map[original];
+        return (T)map[original];
     }
 
     static GameObject Copy(GameObject g, Dictionary<Object, Object> map)
