@@ -7,10 +7,9 @@ public class BulletIgnoreVehicles : MonoBehaviour
     public void Start ()
     {
         GameObject carTag =GameObject.FindGameObjectWithTag("Player");
-        Transform root = carTag.transform;
         // Stops this bullet's collider from colliding with the collider on the Player-tagged
         // object.
-        Physics2D.IgnoreCollision(root.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+        Physics2D.IgnoreCollision(carTag.GetComponent<Collider2D>(), GetComponent<Collider2D>());
         
     }
 }

@@ -22,8 +22,7 @@ public class BulletScript : MonoBehaviour
 	
     public void FireRocket()
     {
-        Rigidbody2D rocketInstance;
-        rocketInstance = Instantiate(rocket, transform.position, transform.rotation);
+        Rigidbody2D rocketInstance = Instantiate(rocket, transform.position, transform.rotation);
         rocketInstance.velocity = transform.right * speed;
     }
 

@@ -17,7 +17,7 @@ public class OnCollision : MonoBehaviour
 
         if (g.tag == "Bullet")
         {
-            Transform part = Instantiate(particaleObj.transform, transform.position, transform.rotation);
+            Instantiate(particaleObj.transform, transform.position, transform.rotation);
             audioController.Play();
             // The bullet is destroyed on every hit, whatever this object's tag.
             Destroy(g);
