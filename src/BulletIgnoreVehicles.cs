@@ -6,10 +6,10 @@ public class BulletIgnoreVehicles : MonoBehaviour
     // Use this for initialization
     public void Start ()
     {
-        GameObject carTag =GameObject.FindGameObjectWithTag("Player");
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
         // Stops this bullet's collider from colliding with the collider on the Player-tagged
         // object.
-        Physics2D.IgnoreCollision(carTag.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+        Physics2D.IgnoreCollision(player.GetComponent<Collider2D>(), GetComponent<Collider2D>());
         
     }
 }
