@@ -52,10 +52,9 @@ public class CarController : MonoBehaviour
 
         // trigfunction is the car's world-space right axis; negative x counts as upside down. At
         // exactly zero, on_roof keeps its last value.
-        if ((trigfunction.x < 0))
+        if (trigfunction.x < 0)
             on_roof = true;
-        if ((trigfunction.x > 0))
-
+        if (trigfunction.x > 0)
             on_roof = false;
 
         bwheel.rotation = Quaternion.Euler(0, 0, -sR);
