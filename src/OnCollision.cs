@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-[UnityEngine.RequireComponent(typeof(UnityEngine.AudioSource))]
+[RequireComponent(typeof(AudioSource))]
 public class OnCollision : MonoBehaviour
 {
 
