@@ -101,7 +101,7 @@ public class CarController : MonoBehaviour
         {
             // Zeroes the rotation first, so the local 3-unit lift below is straight up and clears
             // the ground.
-            transform.eulerAngles = new Vector3(0, 0, 0);
+            transform.eulerAngles = Vector3.zero;
             transform.Translate(0, 3, 0);
         }
         // Adds 10 per frame only while airborne, not failed and not paused. Landing, pausing or
